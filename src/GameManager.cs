@@ -522,7 +522,7 @@ public class GameManager : MonoBehaviour
 		m_cookieStats.AddFloatTweaker( "Wrapped",
 						ref m_gameParam.CookieSize[(int)CookieType.WRAPPED], 0f, 10000f );
 		m_cookieStats.AddFloatTweaker( "Super Raisin Size",
-						ref m_gameParam.CookieSize[(int)CookieType.SUPER_RAISIN], 0f, 10000f );
+						ref m_gameParam.CookieSize[(int)CookieType.GOLDEN], 0f, 10000f );
 		m_cookieStats.AddIntTweaker( "Choco Chip HP",
 						ref m_gameParam.CookieHP[(int)CookieType.CHOCO], 0, 10000 );
 		m_cookieStats.AddIntTweaker( "Raisin HP",
@@ -532,7 +532,7 @@ public class GameManager : MonoBehaviour
 		m_cookieStats.AddIntTweaker( "Wrapped HP",
 						ref m_gameParam.CookieHP[(int)CookieType.WRAPPED], 0, 10000 );
 		m_cookieStats.AddIntTweaker( "Super Raisin HP",
-						ref m_gameParam.CookieHP[(int)CookieType.SUPER_RAISIN], 0, 10000 );
+						ref m_gameParam.CookieHP[(int)CookieType.GOLDEN], 0, 10000 );
 		m_cookieStats.AddIntTweaker( "Choco Chip Points",
 						ref m_gameParam.CookiePoints[(int)CookieType.CHOCO], 0, 10000 );
 		m_cookieStats.AddIntTweaker( "Raisin Points",
@@ -542,7 +542,7 @@ public class GameManager : MonoBehaviour
 		m_cookieStats.AddIntTweaker( "Wrapped Points",
 						ref m_gameParam.CookiePoints[(int)CookieType.WRAPPED], 0, 10000 );
 		m_cookieStats.AddIntTweaker( "Super Raisin Points",
-						ref m_gameParam.CookiePoints[(int)CookieType.SUPER_RAISIN], 0, 10000 );
+						ref m_gameParam.CookiePoints[(int)CookieType.GOLDEN], 0, 10000 );
 
 		m_cookieStress.AddIntTweaker( "Choco Chip Break",
 						ref m_gameParam.CookieStressOnBreak[(int)CookieType.CHOCO], 0, 10000 );
@@ -553,7 +553,7 @@ public class GameManager : MonoBehaviour
 		m_cookieStress.AddIntTweaker( "Wrapped Break",
 						ref m_gameParam.CookieStressOnBreak[(int)CookieType.WRAPPED], 0, 10000 );
 		m_cookieStress.AddIntTweaker( "Super Raisin Break",
-						ref m_gameParam.CookieStressOnBreak[(int)CookieType.SUPER_RAISIN], 0, 10000 );
+						ref m_gameParam.CookieStressOnBreak[(int)CookieType.GOLDEN], 0, 10000 );
 		m_cookieStress.AddIntTweaker( "Choco Chip Consume",
 						ref m_gameParam.CookieStressOnConsume[(int)CookieType.CHOCO], 0, 10000 );
 		m_cookieStress.AddIntTweaker( "Raisin Consume",
@@ -563,7 +563,7 @@ public class GameManager : MonoBehaviour
 		m_cookieStress.AddIntTweaker( "Wrapped Consume",
 						ref m_gameParam.CookieStressOnConsume[(int)CookieType.WRAPPED], 0, 10000 );
 		m_cookieStress.AddIntTweaker( "Super Raisin Consume",
-						ref m_gameParam.CookieStressOnConsume[(int)CookieType.SUPER_RAISIN], 0, 10000 );
+						ref m_gameParam.CookieStressOnConsume[(int)CookieType.GOLDEN], 0, 10000 );
 
 		m_monsterNode.AddFloatTweaker( "Monster Height", ref m_gameParam.MonsterMouthHeight, 0f, 10000f );
 		m_monsterNode.AddIntTweaker( "Max Stress", ref m_gameParam.MaxStressLevel, 0, 10000 );

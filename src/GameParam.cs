@@ -38,14 +38,14 @@ public class GameParam {
 	public int MaxCookieCountLimit = 35;
 
 	/// <summary>
-	/// Each per-type array is indexed by casting CookieType to int and holds five slots, so a
-	/// CookieType whose value is 5 or more would fall outside these arrays.
+	/// Each per-type array is indexed by casting CookieType to int and holds one slot for each
+	/// CookieType before SIZE.
 	/// </summary>
-	public float[] CookieSize = new float[5];
-	public int[] CookieHP = new int[5];
-	public int[] CookiePoints = new int[5];
-	public int[] CookieStressOnBreak = new int[5];
-	public int[] CookieStressOnConsume = new int[5];
+	public float[] CookieSize = new float[(int)CookieType.SIZE];
+	public int[] CookieHP = new int[(int)CookieType.SIZE];
+	public int[] CookiePoints = new int[(int)CookieType.SIZE];
+	public int[] CookieStressOnBreak = new int[(int)CookieType.SIZE];
+	public int[] CookieStressOnConsume = new int[(int)CookieType.SIZE];
 
 	public float ScoreMultiplier = 2f;
 	public float LevelDurationMin = 10f;
@@ -89,33 +89,33 @@ public class GameParam {
         MaxCookieCountIncrement = 2;
         MaxCookieCountLimit = 35;
 
-        // Only NORMAL, CHOCO, RAISIN, GOLDEN and CAMO are filled; any other CookieType keeps the
+        // Only NONE, CHOCO, RAISIN, GOLDEN and CAMO are filled; any other CookieType keeps the
         // array default of 0 or 0f.
-        CookieSize[(int)CookieType.NORMAL] = 1f;
+        CookieSize[(int)CookieType.NONE] = 1f;
         CookieSize[(int)CookieType.CHOCO] = 1f;
         CookieSize[(int)CookieType.RAISIN] = 1f;
         CookieSize[(int)CookieType.GOLDEN] = 1f;
         CookieSize[(int)CookieType.CAMO] = 1f;
 
-        CookieHP[(int)CookieType.NORMAL] = 1;
+        CookieHP[(int)CookieType.NONE] = 1;
         CookieHP[(int)CookieType.CHOCO] = 1;
         CookieHP[(int)CookieType.RAISIN] = 1;
         CookieHP[(int)CookieType.GOLDEN] = 1;
         CookieHP[(int)CookieType.CAMO] = 1;
 
-        CookiePoints[(int)CookieType.NORMAL] = 0;
+        CookiePoints[(int)CookieType.NONE] = 0;
         CookiePoints[(int)CookieType.CHOCO] = 0;
         CookiePoints[(int)CookieType.RAISIN] = 0;
         CookiePoints[(int)CookieType.GOLDEN] = 0;
         CookiePoints[(int)CookieType.CAMO] = 0;
 
-        CookieStressOnBreak[(int)CookieType.NORMAL] = 0;
+        CookieStressOnBreak[(int)CookieType.NONE] = 0;
         CookieStressOnBreak[(int)CookieType.CHOCO] = 0;
         CookieStressOnBreak[(int)CookieType.RAISIN] = 0;
         CookieStressOnBreak[(int)CookieType.GOLDEN] = 0;
         CookieStressOnBreak[(int)CookieType.CAMO] = 0;
 
-        CookieStressOnConsume[(int)CookieType.NORMAL] = 0;
+        CookieStressOnConsume[(int)CookieType.NONE] = 0;
         CookieStressOnConsume[(int)CookieType.CHOCO] = 0;
         CookieStressOnConsume[(int)CookieType.RAISIN] = 0;
         CookieStressOnConsume[(int)CookieType.GOLDEN] = 0;

@@ -143,7 +143,7 @@ public class GameSoundManager
 	    /// must check the result. The enum value is also the prefab index, because prefabs are
 	    /// loaded in m_soundArray order.
 	    /// </summary>
-	    public InGameSoundObject PlayLoopSound(GameSoundName soundName, float timeToStart)
+	    public InGameSoundObject PlayLoopSound(GameSoundName soundName, float timeToStart = 0f)
 	    {
 	        SoundFile soundID = SoundNameToSoundID(soundName);
 	
@@ -163,7 +163,7 @@ public class GameSoundManager
 	    /// <summary>
 	    /// Same rule as PlayLoopSound. The object destroys itself once its clip length has elapsed.
 	    /// </summary>
-	    public InGameSoundObject PlaySoundOnce(GameSoundName soundName, float timeToStart)
+	    public InGameSoundObject PlaySoundOnce(GameSoundName soundName, float timeToStart = 0f)
 	    {
 	       SoundFile soundID = SoundNameToSoundID(soundName);
 	

@@ -169,8 +169,8 @@ public class SpriteAnimator {
                         if(m_currIndex > m_endIndex)
                         {
                             m_animTimer = -1.0f;
-                            // The index is already past the end here, so the bounds check below
-                            // may set the sprite to null.
+                            // Holds the last frame.
+                            m_currIndex = m_endIndex;
                             m_animMultiplier = 0;
                         }
                     break;
