@@ -8,6 +8,9 @@ using UnityEngine;
 
 public static class Boot
 {
+	/// <summary>The phone's portrait screen, in pixels.</summary>
+	public const int SCREEN_WIDTH = 720, SCREEN_HEIGHT = 1280;
+
 	/// <summary>Empties the engine, then loads the boot scene.</summary>
 	public static void Start()
 	{
@@ -30,7 +33,14 @@ public static class Boot
 		while(Engine.InputPending && !Engine.QuitRequested) Engine.Frame();
 	}
 
-	/// <summary>The screen: camera position, every active sprite and text on or near the screen from back to front, the sounds playing.</summary>
+	/// <summary>Where a world point is on the phone's screen, in pixels from the bottom left.</summary>
+	public static Vector2 ScreenPoint(Vector3 world)
+	{
+		Vector3 viewport = Camera.main.WorldToViewportPoint(world);
+		return new Vector2(viewport.x * SCREEN_WIDTH, viewport.y * SCREEN_HEIGHT);
+	}
+
+	/// <summary>The screen: camera position, every active sprite and text on the screen from back to front, the sounds playing.</summary>
 	public static string Show()
 	{
 		StringBuilder screen = new StringBuilder();
@@ -42,18 +52,15 @@ public static class Boot
 		foreach(GameObject go in drawn.OrderBy(g => g.renderer != null ? g.renderer.sortingLayerID : 0)
 			.ThenBy(g => g.renderer != null ? g.renderer.sortingOrder : 0).ThenByDescending(g => g.transform.position.z))
 		{
-			Vector3 at = cam.WorldToScreenPoint(go.transform.position);
-			if(at.x < -Screen.width / 2 || at.x > Screen.width * 1.5f || at.y < -Screen.height / 2 || at.y > Screen.height * 1.5f) continue;
+			Vector2 at = ScreenPoint(go.transform.position);
 			SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
 			TextMesh text = go.GetComponent<TextMesh>();
-			string what = sprite != null && sprite.sprite != null ? "sprite " + sprite.sprite.name : "";
+			bool hasSprite = sprite != null && sprite.sprite != null;
+			Vector2 min = hasSprite ? ScreenPoint(sprite.bounds.min) : at, max = hasSprite ? ScreenPoint(sprite.bounds.max) : at;
+			if(max.x < 0 || min.x > SCREEN_WIDTH || max.y < 0 || min.y > SCREEN_HEIGHT) continue;
+			string what = hasSprite ? "sprite " + sprite.sprite.name : "";
 			if(text != null) what += (what.Length > 0 ? " " : "") + "text \"" + text.text + "\"";
-			string size = "";
-			if(sprite != null && sprite.sprite != null)
-			{
-				Bounds b = sprite.bounds;
-				size = string.Format(" size {0:F0}x{1:F0}", b.size.x * Screen.height / (2 * cam.orthographicSize), b.size.y * Screen.height / (2 * cam.orthographicSize));
-			}
+			string size = hasSprite ? string.Format(" size {0:F0}x{1:F0}", max.x - min.x, max.y - min.y) : "";
 			screen.AppendLine(string.Format("  {0}: {1} at ({2:F0}, {3:F0}){4} layer {5}", Engine.PathOf(go), what, at.x, at.y, size, go.layer));
 		}
 		foreach(GameObject go in Engine.Objects)

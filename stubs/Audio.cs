@@ -38,7 +38,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component, ITicking
 	{
-		public float duration;
+		internal float duration;
 		public bool loop;
 		float m_time;
 		bool m_playing;
@@ -58,7 +58,7 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		public float length;
+		internal float length;
 		public WrapMode wrapMode;
 	}
 

@@ -112,7 +112,7 @@ namespace UnityEngine
 
 		static bool _Receives(MonoBehaviour b)
 		{
-			return !b.m_destroyed && b.enabled && b.gameObject.activeInHierarchy;
+			return !b.m_destroyed && b.gameObject.activeInHierarchy;
 		}
 
 		internal static void Awake(MonoBehaviour b) { Send(b, "Awake"); }

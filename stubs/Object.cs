@@ -1,7 +1,6 @@
 // Stand-in for the Unity 4.x engine (UnityEngine): objects, game objects, components and the transform hierarchy.
 // Written from the calls in src/; not Unity's own code. A destroyed object compares equal to null and is false.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -144,7 +143,6 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		public bool enabled = true;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -152,7 +150,7 @@ namespace UnityEngine
 		internal bool m_started;
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform m_parent;
 		internal List<Transform> m_children = new List<Transform>();
@@ -190,7 +188,7 @@ namespace UnityEngine
 		public Quaternion rotation { get { return m_localRotation; } set { m_localRotation = value; } }
 		public Vector3 localEulerAngles { get { return m_localEulerAngles; } set { m_localEulerAngles = value; } }
 
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
 		}
@@ -228,6 +226,5 @@ namespace UnityEngine
 
 		public Transform Find(string path) { return FindChild(path); }
 
-		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 	}
 }

@@ -89,7 +89,7 @@ namespace UnityEngine
 				foreach(Component c in go.m_components)
 				{
 					Collider2D col = c as Collider2D;
-					if(col != null && col.enabled && !col.m_destroyed) found.Add(col);
+					if(col != null && !col.m_destroyed) found.Add(col);
 				}
 			}
 			return found;

@@ -17,7 +17,6 @@ namespace UnityEngine
 	{
 		public Vector2 position { get; internal set; }
 		public TouchPhase phase { get; internal set; }
-		public int fingerId { get { return 0; } }
 	}
 
 	/// <summary>The phone's touch screen and Back key; the mouse is simulated from the first touch, as a phone does.</summary>
@@ -83,8 +82,7 @@ namespace UnityEngine
 	/// <summary>A portrait phone screen of 720 x 1280 pixels.</summary>
 	public static class Screen
 	{
-		public static int width { get { return 720; } }
-		public static int height { get { return 1280; } }
+		internal const int width = 720, height = 1280;
 		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft, autorotateToLandscapeRight;
 		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
 	}

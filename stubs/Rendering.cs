@@ -6,7 +6,7 @@ namespace UnityEngine
 	/// <summary>An orthographic camera over the 720 x 1280 portrait screen.</summary>
 	public class Camera : Behaviour
 	{
-		public float orthographicSize = 5f;
+		const float orthographicSize = 5f;
 
 		/// <summary>The first camera of the scene (the boot scene's "Main Camera").</summary>
 		public static Camera main
@@ -40,12 +40,6 @@ namespace UnityEngine
 			Vector3 p = transform.position;
 			return new Vector3((w.x - p.x) / (2 * _HalfWidth) + 0.5f, (w.y - p.y) / (2 * orthographicSize) + 0.5f, w.z - p.z);
 		}
-
-		public Vector3 WorldToScreenPoint(Vector3 w)
-		{
-			Vector3 v = WorldToViewportPoint(w);
-			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-		}
 	}
 
 	/// <summary>A sprite: its size is the placeholder's pixels / 100 units, centred on its pivot.</summary>
@@ -65,7 +59,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public int sortingLayerID;
 		public int sortingOrder;
 

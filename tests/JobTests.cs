@@ -239,7 +239,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void FacebookSharesTheScore()
+	public void FacebookSharesTheEvolutionWhenTheMonsterEvolvedElseTheScore()
 	{
 		using(Play play = new Play(Play.Save()))
 		{
@@ -247,6 +247,15 @@ public class JobTests
 			play.Wait(40);
 			play.Tap(Play.RESULTS_FB, 1);
 			Assert.Contains("OpenURL https://www.facebook.com/sharer/sharer.php?quote=I%20scored%20" + (int)GameManager.Instance.TotalScore, play.Log);
+		}
+		using(Play play = new Play(Play.Save(cookies: 99)))
+		{
+			play.Tap(Play.PLAY, 4);
+			play.Wait(50);
+			Assert.Equal(1, EvolutionManager.Instance.MonsterLevel);
+			Assert.Equal(1, play.Saved[5]);
+			play.Tap(Play.RESULTS_FB, 1);
+			Assert.Contains("OpenURL https://www.facebook.com/sharer/sharer.php?quote=My%20monster%20evolved%20to%20level%202%20after%20eating%20" + play.Saved[1], play.Log);
 		}
 	}
 
@@ -299,7 +308,7 @@ public class JobTests
 			play.Tap(new Vector2(20, 1100), 0);
 			Transform effect = play.All<Transform>().Single(t => t.name == "SfxClickMiss(Clone)");
 			Assert.Equal("SfxManager", effect.parent.parent.name);
-			Vector3 at = Camera.main.WorldToScreenPoint(effect.position);
+			Vector2 at = Boot.ScreenPoint(effect.position);
 			Assert.Equal(20, at.x, 2);
 			Assert.Equal(1100, at.y, 2);
 			play.Back(2);

@@ -60,8 +60,7 @@ public sealed class Play : IDisposable
 	/// <summary>Taps the world point where it is on screen now.</summary>
 	public void TapWorld(Vector3 world, float then = 0)
 	{
-		Vector3 s = Camera.main.WorldToScreenPoint(world);
-		Tap(new Vector2(s.x, s.y), then);
+		Tap(Boot.ScreenPoint(world), then);
 	}
 
 	public GameObject Find(string path) { return Engine.Objects.FirstOrDefault(go => Engine.PathOf(go) == path && go.activeInHierarchy); }
