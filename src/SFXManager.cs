@@ -53,13 +53,13 @@ public class SFXManager : MonoBehaviour
 		return m_prefabs[(int)id];
 	}
 
-	public SFXCtrl PlaySFXOneShot(SFXID id, Vector3 position, Space space = Space.World)
+	public void PlaySFXOneShot(SFXID id, Vector3 position, Space space = Space.World)
 	{
 		SFXCtrl sfx = new SFXCtrl(this);
 
 		if(!sfx.Create(_LoadPrefab(id), true, id))
 		{
-			return null;
+			return;
 		}
 
 		sfx.SetPosition(position, space);
@@ -69,8 +69,6 @@ public class SFXManager : MonoBehaviour
 		{
 			sfx.Pause();
 		}
-
-		return sfx;
 	}
 
 	void Update()

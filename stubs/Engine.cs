@@ -20,15 +20,17 @@ namespace UnityEngine
 		/// <summary>Set by Application.Quit: the host's loop ends.</summary>
 		public static bool QuitRequested { get; internal set; }
 
-		/// <summary>Empties the scene and the clocks, as a new start of the player does.</summary>
+		/// <summary>Destroys the scene (OnDestroy is sent) and resets the clocks, as a new start of the player does.</summary>
 		public static void Reset()
 		{
-			s_objects.Clear(); s_behaviours.Clear(); s_toDestroy.Clear(); s_contacts.Clear(); s_inputSteps.Clear();
+			s_toDestroy.Clear();
+			s_toDestroy.AddRange(s_objects.FindAll(go => go.m_transform.m_parent == null));
+			_DestroyPending();
+			s_contacts.Clear(); s_inputSteps.Clear();
 			s_mouseDownCollider = null;
 			Resources.s_cache.Clear();
 			Time.time = 0; Application.targetFrameRate = -1; QuitRequested = false;
 			Input.s_touches = new Input.TouchState[0]; Input.s_escape = false; Input.s_escapeQueued = false;
-			PlayerPrefs.s_values.Clear();
 		}
 
 		/// <summary>A touch at screen pixels (x, y): began in the next frame, ended in the one after.</summary>
