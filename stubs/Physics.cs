@@ -24,8 +24,6 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The collider's world box (a circle's box for a circle).</summary>
-		internal abstract Vector2 HalfSize { get; }
 		internal abstract bool Contains(Vector2 point, float radius);
 
 		internal bool Overlaps(Collider2D other)
@@ -35,7 +33,7 @@ namespace UnityEngine
 			circle = this as CircleCollider2D;
 			if(circle != null) return other.Contains(WorldCenter, circle.WorldRadius);
 			Vector3 a = WorldCenter, b = other.WorldCenter;
-			Vector2 ha = HalfSize, hb = other.HalfSize;
+			Vector2 ha = ((BoxCollider2D)this).HalfSize, hb = ((BoxCollider2D)other).HalfSize;
 			return Math.Abs(a.x - b.x) <= ha.x + hb.x && Math.Abs(a.y - b.y) <= ha.y + hb.y;
 		}
 	}
@@ -44,7 +42,8 @@ namespace UnityEngine
 	{
 		public Vector2 size = new Vector2(1, 1);
 
-		internal override Vector2 HalfSize
+		/// <summary>Half the world size of the box.</summary>
+		internal Vector2 HalfSize
 		{
 			get { Vector3 s = transform.lossyScale; return new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2); }
 		}
@@ -67,8 +66,6 @@ namespace UnityEngine
 		{
 			get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); }
 		}
-
-		internal override Vector2 HalfSize { get { return new Vector2(WorldRadius, WorldRadius); } }
 
 		internal override bool Contains(Vector2 point, float r)
 		{
