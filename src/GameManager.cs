@@ -385,6 +385,7 @@ public class GameManager : MonoBehaviour
 		m_chocoCookiesConsumed = 0.0f;
 		m_finalScore = 0.0f;
 		m_timeEllapsed = 0.0f;
+		m_curStressLevel = 0;
 
 		// Pick this run's first level length uniformly in [LevelDurationMin, LevelDurationMax].
 		// With min 20 and max 40 and a random value of 0.25, the level lasts 25 seconds.

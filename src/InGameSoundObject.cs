@@ -245,11 +245,11 @@ public class InGameSoundObject : MonoBehaviour
             {
                 // Requires the prefab's AudioSource to have a clip.
                 m_clipLength = m_audioSource.clip.length;
-                m_audioSource.time = timeToStart;
                 m_initialVolume = m_audioSource.volume;
                 m_fadeInTime = SOUND_FADE_IN_TIME;
                 m_audioSource.playOnAwake = false;
 				m_audioSource.Stop();
+				m_audioSource.time = timeToStart;
             }
 
             transform.parent = SoundBase.Instance.transform;

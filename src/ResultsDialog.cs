@@ -474,10 +474,10 @@ public class ResultsDialog : MonoBehaviour
 				dataManager.Score = Mathf.FloorToInt(m_gameManager.TotalScore);
 			}
 
-			// Marks an evolution only when this round's cookies exceed the threshold and the
+			// Marks an evolution only when this round's cookies reach the threshold and the
 			// monster was not already at the top level. The flag also picks the evolved monster
 			// and the evolution share below.
-			if(m_gameManager.CookiesConsumed > m_evoManager.CookiesBeforeEvolution &&
+			if(m_gameManager.CookiesConsumed >= m_evoManager.CookiesBeforeEvolution &&
 			   m_initialMonsterLevel != m_evoManager.MaxMonsterLevel)
 			{
 				m_shouldEvolve = true;

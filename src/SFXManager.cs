@@ -18,7 +18,6 @@ public class SFXManager : MonoBehaviour
 	{
 		DisposeAllSFX();
 		m_prefabs = new GameObject[(int)SFXID.Size];
-		m_isPaused = false;
 	}
 
 	// Loads the prefabs still missing; polled until IsFinishedLoading.
@@ -121,6 +120,7 @@ public class SFXManager : MonoBehaviour
 		}
 
 		m_sfxList.Clear();
+		m_isPaused = false;
 	}
 
 	public void DisposeSFX(SFXCtrl sfx)

@@ -141,8 +141,13 @@ public class JobTests
 		using(Play play = new Play(Play.Save(skipTutorial: false)))
 		{
 			play.Tap(Play.PLAY, 1);
+			play.Back(1.5f);
+			play.Tap(Play.RESET, 1);
 			Assert.NotNull(play.Find("TutorialManager"));
 			Assert.True(play.Sounds.ContainsKey("bg007"));
+			Assert.Equal("Tut_choco", play.Sprite("PlayerRegDialog(Clone)/Text"));
+			play.Wait(4);
+			Assert.DoesNotContain(play.All<Transform>(), t => t.name == "SfxConsumeProper(Clone)");
 			play.PlayWell(90, () => play.Find("TutorialManager") == null);
 			Assert.Null(play.Find("TutorialManager"));
 			Assert.False(GameManager.Instance.IsTutorial);
@@ -203,12 +208,13 @@ public class JobTests
 			Assert.True(GameManager.Instance.IsPaused());
 			play.Tap(Play.RESUME, 1);
 			Assert.Null(play.Find("PauseDialog(Clone)"));
-			play.Wait(4);
+			play.Wait(5.5f);
 			Assert.True(GameManager.Instance.IsRunning);
 			play.Back(1.5f);
 			play.Tap(Play.RESET, 1);
 			Assert.Equal("0", play.Text("Score(Clone)/ScoreText"));
-			play.Wait(4);
+			play.Wait(8);
+			Assert.True(play.Sounds.ContainsKey("bg003"));
 			play.Back(1.5f);
 			play.Tap(new Vector2(488, 448));
 			Assert.Equal(1, play.Saved[2]);
@@ -248,7 +254,7 @@ public class JobTests
 			play.Tap(Play.RESULTS_FB, 1);
 			Assert.Contains("OpenURL https://www.facebook.com/sharer/sharer.php?quote=I%20scored%20" + (int)GameManager.Instance.TotalScore, play.Log);
 		}
-		using(Play play = new Play(Play.Save(cookies: 99)))
+		using(Play play = new Play(Play.Save(cookies: 92))) // eats 8: the total lands on the threshold 100
 		{
 			play.Tap(Play.PLAY, 4);
 			play.Wait(50);
@@ -296,6 +302,8 @@ public class JobTests
 			Assert.DoesNotContain("bg002", play.Sounds.Keys);
 			play.Tap(Play.RESUME, 4);
 			Assert.True(play.Sounds.ContainsKey("bg002"));
+			play.Wait(2.5f);
+			Assert.True(play.All<AudioSource>().Single(s => s.clip.name == "bg003").time > 2);
 		}
 	}
 
