@@ -8,10 +8,18 @@ public class DebugGUINode
 {
 	private class Tweaker
 	{
-		public string Label;
-		public float Value;
-		public float Min;
-		public float Max;
+		private string m_label;
+		private float m_value;
+		private float m_min;
+		private float m_max;
+
+		public Tweaker(string label, float value, float min, float max)
+		{
+			m_label = label;
+			m_value = value;
+			m_min = min;
+			m_max = max;
+		}
 	}
 
 	private static DebugGUINode s_root = new DebugGUINode("Root");
@@ -39,11 +47,11 @@ public class DebugGUINode
 
 	public void AddFloatTweaker(string label, ref float value, float min, float max)
 	{
-		m_tweakers.Add(new Tweaker { Label = label, Value = value, Min = min, Max = max });
+		m_tweakers.Add(new Tweaker(label, value, min, max));
 	}
 
 	public void AddIntTweaker(string label, ref int value, int min, int max)
 	{
-		m_tweakers.Add(new Tweaker { Label = label, Value = value, Min = min, Max = max });
+		m_tweakers.Add(new Tweaker(label, value, min, max));
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The debug manager object that Main creates and waits for. Nothing in the game uses it yet.
+/// The debug manager object: Main creates it and waits for it.
 /// </summary>
 public class DebugManager : MonoBehaviour
 {

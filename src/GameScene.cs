@@ -11,11 +11,6 @@ public class GameScene : Scene
 	{
 	}
 
-	public override bool IsInitialized
-	{
-		get { return m_gameManager != null; }
-	}
-
 	public override void Initialize()
 	{
 		//instantiates monster prefab

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The touches as the game reads them: the device's touches, or the mouse where there are none
-/// (button 0 pressed: Began, held: Moved, released: Ended). Positions are in screen pixels.
+/// The touches as the game reads them: the device's touches. Positions are in screen pixels.
 /// </summary>
 public class InputHandler : MonoBehaviour
 {
@@ -16,12 +15,7 @@ public class InputHandler : MonoBehaviour
 	{
 		get
 		{
-			if(Input.touchCount > 0)
-			{
-				return Input.touchCount;
-			}
-
-			return (Input.GetMouseButtonDown(0) || Input.GetMouseButton(0) || Input.GetMouseButtonUp(0)) ? 1 : 0;
+			return Input.touchCount;
 		}
 	}
 
@@ -35,11 +29,6 @@ public class InputHandler : MonoBehaviour
 			UnityEngine.Touch deviceTouch = Input.GetTouch(index);
 			touch.position = deviceTouch.position;
 			touch.phase = deviceTouch.phase;
-		}
-		else if(index == 0 && TouchCount == 1)
-		{
-			touch.position = Input.mousePosition;
-			touch.phase = Input.GetMouseButtonDown(0) ? TouchPhase.Began : (Input.GetMouseButtonUp(0) ? TouchPhase.Ended : TouchPhase.Moved);
 		}
 
 		return touch;

@@ -2,8 +2,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A stack of scenes: the top one is updated. A child put over the current scene deactivates it, and
-/// an exit pops the top and reactivates the one under it. Both requests come from inside a scene's
-/// own update, so they are carried out at the start of the next Update.
+/// an exit pops the top and reactivates the one under it. Main, the scenes (while the stack is being
+/// updated) and GameManager make these requests, so each is kept and carried out at the start of the
+/// next Update.
 /// </summary>
 public class SceneManager
 {

@@ -4,20 +4,12 @@
 /// </summary>
 public class SplashScene : Scene
 {
-	private bool m_isInitialized = false;
-
 	public SplashScene()
 	{
-	}
-
-	public override bool IsInitialized
-	{
-		get { return m_isInitialized; }
 	}
 
 	public override void Initialize()
 	{
 		SceneManager.Instance.SetCurrentSceneChild(new TitleScene());
-		m_isInitialized = true;
 	}
 }

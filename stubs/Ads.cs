@@ -15,10 +15,10 @@ namespace UnityEngine.Advertisements
 		public static bool isInitialized { get; private set; }
 		public static bool isShowing { get { return false; } }
 
-		public static void Initialize(string appId, bool testMode = false) { isInitialized = true; }
-		public static bool isReady(string zoneId = null) { return isInitialized; }
+		public static void Initialize(string appId, bool testMode) { isInitialized = true; }
+		public static bool isReady(string zoneId) { return isInitialized; }
 
-		public static void Show(string zoneId = null, ShowOptions options = null)
+		public static void Show(string zoneId, ShowOptions options)
 		{
 			Console.WriteLine("Advertisement.Show");
 		}

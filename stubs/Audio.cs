@@ -1,7 +1,6 @@
-// Stand-in for the Unity 4.x engine (UnityEngine): audio sources, particle systems and animations as clocks.
-// Nothing is heard or drawn: each keeps its time, loops or stops at its end. Written from the calls in src/; not Unity's own code.
+// Stand-in for the Unity 4.x engine (UnityEngine): audio sources and particle systems as clocks, and the animation types.
+// Nothing is heard or drawn: each clock keeps its time, loops or stops at its end. Written from the calls in src/; not Unity's own code.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -56,9 +55,9 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>No prefab here can hold an animation: only the members that SFXCtrl and LevelUpUI compile against.</summary>
 	public class AnimationClip : Object
 	{
-		internal float length;
 		public WrapMode wrapMode;
 	}
 
@@ -67,25 +66,13 @@ namespace UnityEngine
 		public float speed = 1f;
 	}
 
-	public class Animation : Behaviour, IEnumerable, ITicking
+	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		AnimationState m_state = new AnimationState();
-		float m_time;
-		bool m_playing;
 
-		internal override void OnCloned() { m_state = new AnimationState(); }
-
-		public bool isPlaying { get { return m_playing; } }
-		public bool Play() { m_playing = clip != null; m_time = 0; return m_playing; }
-		public void Stop() { m_playing = false; }
-		public IEnumerator GetEnumerator() { return new List<AnimationState> { m_state }.GetEnumerator(); }
-
-		void ITicking.Tick(float dt)
-		{
-			if(!m_playing) return;
-			m_time += dt * m_state.speed;
-			if(m_time >= clip.length && clip.wrapMode == WrapMode.Once) m_playing = false;
-		}
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = clip != null; }
+		public void Stop() { isPlaying = false; }
+		public IEnumerator GetEnumerator() { return new AnimationState[0].GetEnumerator(); }
 	}
 }

@@ -19,7 +19,7 @@ namespace UnityEngine
 		public TouchPhase phase { get; internal set; }
 	}
 
-	/// <summary>The phone's touch screen and Back key; the mouse is simulated from the first touch, as a phone does.</summary>
+	/// <summary>The phone's touch screen and Back key.</summary>
 	public static class Input
 	{
 		internal struct TouchState
@@ -31,7 +31,6 @@ namespace UnityEngine
 
 		internal static TouchState[] s_touches = new TouchState[0];
 		internal static bool s_escape, s_escapeQueued;
-		static Vector3 s_lastMouse;
 
 		public static int touchCount { get { return s_touches.Length; } }
 		public static Touch GetTouch(int index)
@@ -43,17 +42,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public static Vector3 mousePosition
-		{
-			get
-			{
-				if(s_touches.Length > 0) s_lastMouse = s_touches[0].position;
-				return s_lastMouse;
-			}
-		}
-		public static bool GetMouseButton(int button) { return button == 0 && s_touches.Length > 0 && s_touches[0].phase != TouchPhase.Ended; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && s_touches.Length > 0 && s_touches[0].phase == TouchPhase.Began; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && s_touches.Length > 0 && s_touches[0].phase == TouchPhase.Ended; }
 		public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape && s_escape; }
 	}
 
