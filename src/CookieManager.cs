@@ -572,9 +572,7 @@ public class CookieManager : MonoBehaviour
             m_currentFallSpeed = m_absoluteLength * m_currentSpeedPercent;
 
             m_prevMaxCookieCount = m_maxCookieCount;
-            // This branch adds the hell-mode cap to the saved cap, whereas the NORMAL branch
-            // replaces it.
-            m_maxCookieCount += m_gameParam.HellModeMaxCookieCount;
+            m_maxCookieCount = m_gameParam.HellModeMaxCookieCount;
 
             GameManager.Instance.NotifyHellMode();
             m_phase = Phase.HELL_MODE;

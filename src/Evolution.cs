@@ -57,9 +57,9 @@ public class Evolution
 			_InitializeGlow(true);
 		}
 		if(m_spriteRenderer != null){
-			// On the very first build the renderer does not exist yet when this runs, so on that
-			// call only _InitializeSprite's offset uses m_scale.
-			m_spriteRenderer.transform.localScale *= m_scale;
+			// Set, not multiplied, so a second call keeps the single results scale that the
+			// offset in _InitializeSprite assumes.
+			m_spriteRenderer.transform.localScale = new Vector3(m_scale, m_scale, m_scale);
 		}
 		_InitializeSprite();
 	}

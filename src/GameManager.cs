@@ -642,6 +642,7 @@ public class GameManager : MonoBehaviour
 			m_countdownObj = null;
 			
 			m_countdownTimer = 0.0f;
+			m_soundCountdownTimer = SOUND_INTERVAL;
 
 			// A pause taken during a level-up returns to LEVELUP rather than RUNNING. Setting
 			// prevState to PAUSED lets _LevelUp restore the pause button afterwards.
@@ -660,8 +661,6 @@ public class GameManager : MonoBehaviour
 					m_prevState = State.NONE;
 			
 					// Start running Cookie Manager.
-					m_cookieManager.ChangeStateUnpaused();
-				
 					if( m_cookieManager != null )
 					{
 						m_cookieManager.ChangeStateUnpaused();

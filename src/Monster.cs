@@ -153,7 +153,7 @@ public class Monster : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter2D (Collider2D col){
 		CookieBase cBase = col.GetComponent<CookieBase> ();
-        bool isTutorial = GameManager.Instance.IsTutorial;
+        bool isTutorial = GameManager.Instance != null && GameManager.Instance.IsTutorial;
 
 		if (cBase != null){
             cBase.NotifyDamage(cBase.HP, false);

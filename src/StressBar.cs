@@ -98,13 +98,13 @@ public class StressBar : MonoBehaviour
 			m_currMonster++;
 			m_monsterRenderer.sprite = m_monsterSprites[m_currMonster];					
 		} 
-		else if ((m_currStress) > 5 && m_currMonster == 1) 
+		if ((m_currStress) > 5 && m_currMonster == 1) 
 		{
 			m_currMonster++;
 			m_monsterRenderer.sprite = m_monsterSprites[m_currMonster];
 			GameManager.Instance.NotifyStressAdvancement(1);
 		}
-		else if ((m_currStress) > 11 && m_currMonster == 2) 
+		if ((m_currStress) > 11 && m_currMonster == 2) 
 		{
 			m_currMonster++;
 			m_monsterRenderer.sprite = m_monsterSprites[m_currMonster];
@@ -132,7 +132,8 @@ public class StressBar : MonoBehaviour
 		
 		if (m_currStress >= MAX_STRESS_LEVEL)
 		{
-			// max
+			// max; a bar already full stays on its last step
+			prevStress = Mathf.Min(prevStress, MAX_STRESS_LEVEL-1);
 			amount = (MAX_STRESS_LEVEL-prevStress-1);
 			m_barTransform.localPosition += (Vector3.up * m_addBarPos * (float)amount);
 			m_barValueRenderer.sprite 				= m_valueSprites[prevStress+amount];	

@@ -487,6 +487,7 @@ public class TutorialManager : MonoBehaviour
 		m_state = STATE.NONE;
 		m_phase = PHASE.START;
 		m_isInitialized = false;
+		m_tutorialStress = 0;
 		
 		_CreateResources();
 	}

@@ -148,6 +148,12 @@ public class JobTests
 			Assert.Equal("Tut_choco", play.Sprite("PlayerRegDialog(Clone)/Text"));
 			play.Wait(4);
 			Assert.DoesNotContain(play.All<Transform>(), t => t.name == "SfxConsumeProper(Clone)");
+			play.PlayWell(90, () => play.Find("PlayerStressDialog(Clone)") != null);
+			play.Back(1.5f);
+			play.Tap(Play.RESET, 1);
+			play.PlayWell(90, () => play.Find("PlayerStressDialog(Clone)") != null);
+			play.Wait(4.5f);
+			Assert.Equal("Tut_stress2", play.Sprite("PlayerStressDialog(Clone)/Text"));
 			play.PlayWell(90, () => play.Find("TutorialManager") == null);
 			Assert.Null(play.Find("TutorialManager"));
 			Assert.False(GameManager.Instance.IsTutorial);
