@@ -170,11 +170,10 @@ public class CreditsDialog : MonoBehaviour
 			
 			// update pos
 			float percent = m_creditTime / CREDITS_DURATION;
-			// The range was measured in world space but is applied to localPosition; the two agree
-			// only while the parent sits at the origin with no scale.
-			Vector3 pos = m_credits.transform.localPosition;
+			// The range was measured in world space, so it is applied to the world position.
+			Vector3 pos = m_credits.transform.position;
 			pos.y = Mathf.Lerp(m_startPos, m_endPos, percent);
-			m_credits.transform.localPosition = pos;
+			m_credits.transform.position = pos;
 			
 			// check if complete
 			if (m_creditTime >= CREDITS_DURATION)
@@ -188,9 +187,9 @@ public class CreditsDialog : MonoBehaviour
 	private void _CloseCredits()
 	{
 		// finish credits
-		Vector3 pos = m_credits.transform.localPosition;
+		Vector3 pos = m_credits.transform.position;
 		pos.y = m_endPos;
-		m_credits.transform.localPosition = pos;
+		m_credits.transform.position = pos;
 		
 		_FadeOut();	
 	}

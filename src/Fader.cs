@@ -124,22 +124,22 @@ public class Fader {
             color.a = Mathf.Lerp(m_startAlpha, m_endAlpha, normalizedTime);
             m_spriteRenderer.color = color;
 
-            // The callback fires once, then the fade goes idle again; a delegate may start a new
-            // fade, but the reset that follows undoes it.
+            // The fade goes idle before its callback fires once, so a delegate may start a new fade.
             if(m_fadeTimer <= 0.0f || m_fadeTimer >= m_duration)
             {
+                float multiplier = m_fadeMultiplier;
+                m_fadeTimer = -1.0f;
+                m_fadeMultiplier = 0.0f;
+
                 // The direction is tested because both fade ends use the same bounds check.
-                if(m_fadeMultiplier == -1.0f)
+                if(multiplier == -1.0f)
                 {
                     _OnFadeOut();    
                 }
-                else if(m_fadeMultiplier == 1.0f)
+                else if(multiplier == 1.0f)
                 {
                     _OnFadeIn();
                 }
-
-                m_fadeTimer = -1.0f;
-                m_fadeMultiplier = 0.0f;
             }
         }
         

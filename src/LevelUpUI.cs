@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class LevelUpUI : MonoBehaviour
 {
-	const string PREFAB_PATH = "";
+	const string PREFAB_PATH = "Menu/InGame/LevelUp";
 	
 	GameObject m_prefab;
 	GameObject m_uiObj;

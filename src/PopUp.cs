@@ -70,18 +70,19 @@ public class PopUp {
             
             if(m_popUpTimer <= 0.0f || m_popUpTimer >= m_duration)
             {
-                if(m_popUpMultiplier == -1.0f)
+                // Goes idle before the callback, so a Show or Hide called from inside it runs.
+                float multiplier = m_popUpMultiplier;
+                m_popUpTimer = -1.0f;
+                m_popUpMultiplier = 0.0f;
+
+                if(multiplier == -1.0f)
                 {
                     _OnHide();    
                 }
-                else if(m_popUpMultiplier == 1.0f)
+                else if(multiplier == 1.0f)
                 {
                     _OnShow();
                 }
-                
-                // Any Show or Hide called from inside a callback is cancelled by this reset.
-                m_popUpTimer = -1.0f;
-                m_popUpMultiplier = 0.0f;
             }
         }
     }

@@ -18,8 +18,7 @@ public class ProgressBar : MonoBehaviour {
     private SpriteRenderer m_spriteRenderer;
     private Sprite m_sprite;
     /// <summary>
-    /// Half of the sprite size on the chosen axis; the sprite's local bounds are used, not the
-    /// transform scale.
+    /// Half of the bar's world size on the chosen axis, so the offset follows the transform scale.
     /// </summary>
     private float m_initExtents;
     private float m_initPos;
@@ -45,13 +44,13 @@ public class ProgressBar : MonoBehaviour {
                 switch(m_alignment)
                 {
                     case Alignment.HORIZONTAL:
-                        m_initExtents = m_sprite.bounds.size.x * 0.5f;
+                        m_initExtents = m_spriteRenderer.bounds.size.x * 0.5f;
                         m_initPos = transform.position.x;
                         m_initScale = transform.localScale.x;
                     break;
 
                     case Alignment.VERTICAL:
-                        m_initExtents = m_sprite.bounds.size.y * 0.5f;
+                        m_initExtents = m_spriteRenderer.bounds.size.y * 0.5f;
                         m_initPos = transform.position.y;
                         m_initScale = transform.localScale.y;
                     break;

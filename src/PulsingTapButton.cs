@@ -94,9 +94,9 @@ public class PulsingTapButton : TapButton
 			// a.k.a swing back-and-forth between the initial scale and maximum scale
 			if(m_pulseAnimTimer <= 0f || m_pulseAnimTimer >= m_pulseAnimDuration)
 			{
-				// The sign flips every frame the timer stays out of range, and only one step
-				// brings it back.
-				m_pulseAnimMultiplier *= -1f;
+				// The end that was passed sets the direction, so a frame that overshoots far still
+				// swings back.
+				m_pulseAnimMultiplier = (m_pulseAnimTimer <= 0f) ? 1f : -1f;
 			}
 		}
 	}

@@ -406,8 +406,8 @@ public class ResultsDialog : MonoBehaviour
 
 	private void _PlayButtonClickSound() //plays a sound for buttons
 	{
-		if(m_soundManager == null &&
-		   m_soundManager.ToggleSounds)
+		if(m_soundManager == null ||
+		   !m_soundManager.ToggleSounds)
 		{
 			return;
 		}
@@ -451,9 +451,9 @@ public class ResultsDialog : MonoBehaviour
 		//set the initial position of the dialog
 		if(m_resultsDialog != null)
 		{
-			Vector3 localPos = m_resultsDialog.localPosition;
-			localPos.x = m_dialogStartPos;
-			m_resultsDialog.localPosition = localPos;
+			Vector3 pos = m_resultsDialog.position;
+			pos.x = m_dialogStartPos;
+			m_resultsDialog.position = pos;
 		}
 
 		//set the values for the data manager

@@ -121,6 +121,13 @@ public class SpriteAnimator {
     public void Play()
     {
         m_animTimer = 0.0f;
+
+        // A ONCE animation that ran to its end starts again from the start of its range:
+        if(m_animMultiplier == 0)
+        {
+            m_currIndex = m_startIndex;
+            m_animMultiplier = 1;
+        }
     }
     
     public void Stop()

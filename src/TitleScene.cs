@@ -326,7 +326,7 @@ public class TitleScene : Scene
 	private void _PlayButtonClickSound()
 	{
 		// Play sound
-		if((m_soundManager == null) && (m_soundManager.ToggleSounds == false))
+		if((m_soundManager == null) || (m_soundManager.ToggleSounds == false))
 		{
 			return;
 		}
@@ -340,7 +340,7 @@ public class TitleScene : Scene
 	private void _PlayPanelChangeSound()
 	{
 		// Play sound
-		if((m_soundManager == null) && (m_soundManager.ToggleSounds == false))
+		if((m_soundManager == null) || (m_soundManager.ToggleSounds == false))
 		{
 			return;
 		}
@@ -939,7 +939,7 @@ public class TitleScene : Scene
 		// Closing always returns the state to ACTIVE.
 		ResourceLib.SafeDestroy(ref m_creditsDialogObj);
 		m_creditsDialogObj = null;
-		m_clearDataDialog = null;
+		m_creditsDialog = null;
 		m_state = State.ACTIVE;
 	}
 

@@ -233,7 +233,7 @@ public class JobTests
 	[Fact]
 	public void GameOverShowsTheResultsSavesThemAndRetries()
 	{
-		using(Play play = new Play(Play.Save(highScore: 10)))
+		using(Play play = new Play(Play.Save(highScore: 10, sfxMuted: true)))
 		{
 			play.Tap(Play.PLAY, 4);
 			play.Wait(40);
@@ -241,7 +241,9 @@ public class JobTests
 			Assert.Equal(((int)GameManager.Instance.TotalScore).ToString(), play.Text("Results(Clone)/Dialog/Total/Text"));
 			Assert.Equal((int)GameManager.Instance.TotalScore, play.Saved[0]);
 			Assert.Equal((int)GameManager.Instance.CookiesConsumed, play.Saved[1]);
-			play.Tap(Play.RESULTS_RETRY, 1);
+			play.Tap(Play.RESULTS_RETRY, 0);
+			Assert.DoesNotContain(play.All<AudioSource>(), s => s.clip.name == "se012");
+			play.Wait(1);
 			Assert.Null(play.Find("Results(Clone)"));
 			Assert.NotNull(play.Find("CountDownSprite(Clone)"));
 			play.Wait(40);
@@ -300,6 +302,12 @@ public class JobTests
 			Assert.False(play.Sounds.ContainsKey("se015"));
 			Assert.DoesNotContain(play.All<AudioSource>(), s => s.clip.name == "se015");
 		}
+		using(Play play = new Play(Play.Save(sfxMuted: true)))
+		{
+			play.Tap(Play.SETTINGS_ARROW);
+			play.Tap(Play.TUTORIAL, 0.2f);
+			Assert.DoesNotContain(play.All<AudioSource>(), s => s.clip.name.StartsWith("se"));
+		}
 		using(Play play = new Play(Play.Save()))
 		{
 			play.Tap(Play.PLAY, 5);
@@ -357,7 +365,9 @@ public class JobTests
 			new GameObject("Tester").AddComponent<URLTester>();
 			play.Tap(Play.PLAY, 2);
 			new GameObject("Sample").AddComponent<SampleSound>();
+			new GameObject("LevelUpUI").AddComponent<LevelUpUI>();
 			play.Wait(0.5f);
+			Assert.NotNull(play.Find("LevelUp(Clone)"));
 			Assert.Single(play.Log.Split('\n'), line => line.Trim() == "OpenURL http://google.com");
 			Assert.True(play.Sounds.ContainsKey("bg001"));
 			AndroidAd ad = new AndroidAd();
