@@ -42,7 +42,7 @@ public class GameSoundManager
         EvolutionSound,
     };
 
-    bool m_firstBGMPlay = false;
+    bool m_firstBGMPlay = true;
 
     // To add sounds, just follow the convention and they will be loaded in automatically
     SoundFile[] m_soundArray = new SoundFile[] 

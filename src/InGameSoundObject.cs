@@ -144,8 +144,8 @@ public class InGameSoundObject : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Fades in while playing and fades out after StopSound. Both fades are skipped while BGM is
-	/// toggled off, so the volume set by the toggle is left alone.
+	/// Fades in while playing and fades out after StopSound. The fade-in is skipped while BGM is
+	/// toggled off, so the volume set by the toggle is left alone; a stopped BGM still fades out.
 	/// </summary>
 	private void _ProcessBGM()
 	{
@@ -169,7 +169,7 @@ public class InGameSoundObject : MonoBehaviour
                         m_hasPlayed = true;
                     }
                 }
-                else if (Main.Instance.SoundManager.ToggleBGM)
+                else if (Main.Instance.SoundManager.ToggleBGM || m_hasStopped)
                 {
                     if (m_hasStopped)
                     {
@@ -191,8 +191,8 @@ public class InGameSoundObject : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Linear fade over SOUND_FADE_OUT_TIME. With an initial volume of 0.6 and 0.25 s left, the
-	/// volume is 0.15. At zero the object is destroyed.
+	/// Linear fade over SOUND_FADE_OUT_TIME, or LOOP_SOUND_FADE_OUT_TIME for a loop. With an initial
+	/// volume of 0.6 and 0.25 s of a BGM fade left, the volume is 0.15. At zero the object is destroyed.
 	/// </summary>
 	private void _DecreaseVolume()
 	{
@@ -200,7 +200,7 @@ public class InGameSoundObject : MonoBehaviour
 	    {
 	        m_fadeOutTime -= Time.deltaTime;
 
-	        m_audioSource.volume = m_initialVolume * (m_fadeOutTime / SOUND_FADE_OUT_TIME);
+	        m_audioSource.volume = m_initialVolume * (m_fadeOutTime / (m_playType == SoundBase.SoundPlayMode.LOOP ? LOOP_SOUND_FADE_OUT_TIME : SOUND_FADE_OUT_TIME));
 	    }
 	    else
 	    {
@@ -285,7 +285,7 @@ public class InGameSoundObject : MonoBehaviour
         }
         else
         {
-            m_fadeOutTime = 0.5f;
+            m_fadeOutTime = SOUND_FADE_OUT_TIME;
         }
 
 		m_initialVolume = m_audioSource.volume;

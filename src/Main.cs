@@ -190,10 +190,10 @@ public class Main : MonoBehaviour
 			this.wrapped = Instantiate(Resources.Load("Graphics/Game/Object/Wrapped")) as GameObject;
 			this.golden = Instantiate(Resources.Load("Graphics/Game/Object/Golden")) as GameObject;
 
-			for(int i = 0; i < 8; i++)
+			// Uses the SfxManager property, which _Initialize fills; without an SFX manager the
+			// effects are skipped.
+			for(int i = 0; SfxManager != null && i < 8; i++)
 			{
-				// Uses the SfxManager property, so _Initialize must already have created the SFX
-				// manager, and it is null when the prefab yields none.
 				SfxManager.PlaySFXOneShot((SFXID)i, new Vector3(0f, 0f, 3f), Space.World);
 			}
 

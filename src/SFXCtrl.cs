@@ -93,8 +93,8 @@ public class SFXCtrl : IDisposable
 		m_isLoop = _IsLoopSFX();
 		if( m_isOneShot && m_isLoop )
 		{
-			// A one-shot effect is forced to play once: particle looping is turned off and clip
-			// wrap modes are set to Once.
+			// A one-shot effect is forced to play once: particle looping is turned off and each
+			// animation's wrap mode is set to Once.
 			_CancelLoop();	
 		}
 
@@ -156,7 +156,8 @@ public class SFXCtrl : IDisposable
 			{
 				if( anim.clip != null ) 
 				{
-					anim.clip.wrapMode = UnityEngine.WrapMode.Once;
+					// Set on this instance's component, not on the clip asset that other effects share.
+					anim.wrapMode = UnityEngine.WrapMode.Once;
 				}
 			}
 		}
@@ -354,6 +355,12 @@ public class SFXCtrl : IDisposable
 		
 		//8. Animation Recreate
 		m_SFXAnimations = m_SFXObj.transform.GetComponentsInChildren< UnityEngine.Animation > (true);
+
+		// The fresh copy loops as the prefab does, so a one-shot effect is made to play once again.
+		if( m_isOneShot && _IsLoopSFX() )
+		{
+			_CancelLoop();
+		}
 
 		// Restores the visibility flag, because the new object has the prefab's layers.
 		SetVisible(m_isVisible);

@@ -82,7 +82,7 @@ public class SoundBase : MonoBehaviour
 	        Object.Destroy(m_soundObjectList[i]);
             m_soundObjectList[i] = null;
 	    }
-		for (int i = 0; i < m_audioPrefabs.Length; ++i)
+		for (int i = 0; m_audioPrefabs != null && i < m_audioPrefabs.Length; ++i)
 		{
 		    m_audioPrefabs[i] = null;
 		}

@@ -69,6 +69,7 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
+		public WrapMode wrapMode;
 
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }

@@ -301,6 +301,9 @@ public class JobTests
 			play.Wait(1);
 			Assert.False(play.Sounds.ContainsKey("se015"));
 			Assert.DoesNotContain(play.All<AudioSource>(), s => s.clip.name == "se015");
+			play.Back();
+			play.Tap(Play.PLAY, 1.5f);
+			Assert.DoesNotContain(play.All<AudioSource>(), s => s.clip.name == "bg001");
 		}
 		using(Play play = new Play(Play.Save(sfxMuted: true)))
 		{
@@ -310,7 +313,9 @@ public class JobTests
 		}
 		using(Play play = new Play(Play.Save()))
 		{
-			play.Tap(Play.PLAY, 5);
+			play.Tap(Play.PLAY, 0.2f);
+			Assert.True(play.Sounds["bg001"] > 0.4f);
+			play.Wait(4.8f);
 			Assert.Equal(new[] { "bg002" }, play.Sounds.Keys.Where(k => k.StartsWith("bg")));
 			play.Back(1.5f);
 			Assert.DoesNotContain("bg002", play.Sounds.Keys);
