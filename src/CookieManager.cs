@@ -197,12 +197,12 @@ public class CookieManager : MonoBehaviour
             // by.
             Vector3 cookieEnd = new Vector3(0, 1, -m_camZ);
             Vector3 halfWayPoint = new Vector3(0, 0.7f, -m_camZ);
-            Vector3 halfWayPoint2 = new Vector3(0, 0.8f, -m_camZ);
+            Vector3 changePoint = new Vector3(0, 0.8f, -m_camZ);
             Vector3 temp = m_chipGameObj.GetComponent<BoxCollider2D>().center;
             m_absoluteLength = (m_mainCamera.ViewportToWorldPoint(cookieEnd) - temp).y;
 
             m_tutorialHeight = m_mainCamera.ViewportToWorldPoint(halfWayPoint).y;
-            m_changeHeight = m_mainCamera.ViewportToWorldPoint(halfWayPoint2).y;
+            m_changeHeight = m_mainCamera.ViewportToWorldPoint(changePoint).y;
         }
 
         if (m_cookieList == null)

@@ -1081,16 +1081,16 @@ public class DataManager : MonoBehaviour
     public void Save()
     {
         //convert struct to bytes
-        byte[] GetBytes = _GetDataAsBytes(m_data);
+        byte[] dataBytes = _GetDataAsBytes(m_data);
 
         //update m_dataInBytes
-        m_dataInBytes = GetBytes;
+        m_dataInBytes = dataBytes;
 
         //validate
         ValidateDirectory(SaveDirectory, s_fileName);
 
         //save
-        SaveData(GetBytes, SaveDirectory);
+        SaveData(dataBytes, SaveDirectory);
     }
 
     //loads from file

@@ -18,15 +18,15 @@ public class GameScene : Scene
 		Monster monsterInstance = monster.AddComponent<Monster>();
 
 		//loads in all evolution monster textures
-		Sprite[] foodSprites = new Sprite[CHIP_EVOLUTION_PATHS.Length];
+		Sprite[] monsterSprites = new Sprite[CHIP_EVOLUTION_PATHS.Length];
 		for(int iter = 0; iter < CHIP_EVOLUTION_PATHS.Length; ++iter)
 		{
-			foodSprites[iter] = Resources.Load<Sprite>(CHIP_EVOLUTION_PATHS[iter]);
+			monsterSprites[iter] = Resources.Load<Sprite>(CHIP_EVOLUTION_PATHS[iter]);
 		}
-		monsterInstance.MonsterSprites = foodSprites;
+		monsterInstance.MonsterSprites = monsterSprites;
 
 		//sets the texture according to the current evolution level
-		monster.GetComponent<SpriteRenderer>().sprite = foodSprites[EvolutionManager.Instance.MonsterLevel];
+		monster.GetComponent<SpriteRenderer>().sprite = monsterSprites[EvolutionManager.Instance.MonsterLevel];
 
 		//resizes monster to the screen width
 		Vector3 orthoLowerLeft = Camera.main.ViewportToWorldPoint(new Vector3(0, 0, -Camera.main.transform.position.z));

@@ -516,8 +516,8 @@ public class PauseDialog : MonoBehaviour
                 m_sfxButton = sfxTransform.gameObject.AddComponent<ToggleButton>();
                 if (m_sfxButton != null)
                 {
-                    bool isMuted = _GetSfxToggle();
-                    m_sfxButton.Initialize(isMuted, m_sfxEnableSprite, m_sfxDisableSprite);
+                    bool toggle = _GetSfxToggle();
+                    m_sfxButton.Initialize(toggle, m_sfxEnableSprite, m_sfxDisableSprite);
                     m_sfxButton.SetStartDelegate(_OnSfxButtonTap);
                     m_sfxButton.SetEndDelegate(_ToggleSfx);
 
@@ -614,8 +614,8 @@ public class PauseDialog : MonoBehaviour
                 m_bgmButton = bgmTransform.gameObject.AddComponent<ToggleButton>();
                 if (m_bgmButton != null)
                 {
-                    bool isMuted = _GetBgmToggle();
-                    m_bgmButton.Initialize(isMuted, m_bgmEnableSprite, m_bgmDisableSprite);
+                    bool toggle = _GetBgmToggle();
+                    m_bgmButton.Initialize(toggle, m_bgmEnableSprite, m_bgmDisableSprite);
                     m_bgmButton.SetStartDelegate(_OnBgmButtonTap);
                     m_bgmButton.SetEndDelegate(_ToggleBgm);
 

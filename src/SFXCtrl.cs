@@ -257,9 +257,9 @@ public class SFXCtrl : IDisposable
 				if( m_isUseParticleSystem )
 				{
 					bool isPlaying = false;
-					foreach( UnityEngine.ParticleSystem piArray in m_particleSystemArray )
+					foreach( UnityEngine.ParticleSystem particleSystem in m_particleSystemArray )
 					{
-						if( null != piArray && piArray.isPlaying ) 
+						if( null != particleSystem && particleSystem.isPlaying ) 
 						{
 							isPlaying = true;
 							break;
@@ -272,9 +272,9 @@ public class SFXCtrl : IDisposable
 					if( m_SFXAnimations != null ) 
 					{
 						bool isPlaying  = false;
-						foreach( UnityEngine.Animation piArray in m_SFXAnimations )
+						foreach( UnityEngine.Animation anim in m_SFXAnimations )
 						{
-							if( piArray.clip != null && piArray.isPlaying ) 
+							if( anim.clip != null && anim.isPlaying ) 
 							{
 								isPlaying =  true;
 								break;
@@ -641,11 +641,11 @@ public class SFXCtrl : IDisposable
 		
 		if( m_SFXAnimations != null ) 
 		{
-			foreach( UnityEngine.Animation antArray in m_SFXAnimations ) 
+			foreach( UnityEngine.Animation anim in m_SFXAnimations ) 
 			{
 				// Clip speed 0 freezes animations in place; UnPause sets speed back to 1, which
 				// overrides any other speed.
-				foreach( AnimationState animState in antArray )
+				foreach( AnimationState animState in anim )
 				{
 					animState.speed = 0.0f;
 				}
@@ -678,9 +678,9 @@ public class SFXCtrl : IDisposable
 		
 		if( m_SFXAnimations != null ) 
 		{
-			foreach( UnityEngine.Animation antArray in m_SFXAnimations ) 
+			foreach( UnityEngine.Animation anim in m_SFXAnimations ) 
 			{
-				foreach( AnimationState animState in antArray )
+				foreach( AnimationState animState in anim )
 				{
 					animState.speed = 1.0f;
 				}
@@ -728,12 +728,12 @@ public class SFXCtrl : IDisposable
 		UnityEngine.Component[] components = m_SFXObj.GetComponentsInChildren< UnityEngine.Component > (true);
 		if( null != components ) 
 		{
-			for ( int loof = 0 ;loof < components.Length ;++loof )
+			for ( int i = 0 ;i < components.Length ;++i )
 			{
-				if( null != components[loof]
-				   && null != components[loof].gameObject )
+				if( null != components[i]
+				   && null != components[i].gameObject )
 				{
-					components[loof].gameObject.layer = UnityEngine.LayerMask.NameToLayer ( layer );
+					components[i].gameObject.layer = UnityEngine.LayerMask.NameToLayer ( layer );
 				}
 			}
 		}

@@ -1176,17 +1176,17 @@ public class TitleScene : Scene
 		}
 
 		// Toggle music
-		bool isMuted = m_bgmButton.IsToggled;
+		bool isToggled = m_bgmButton.IsToggled;
 		// IsToggled true means music on. The saved muted flag is read back from the sound manager
 		// so the two agree.
-		m_soundManager.ToggleBGMOnOff(isMuted);
+		m_soundManager.ToggleBGMOnOff(isToggled);
 
 		m_dataManager.IsMusicMuted = !m_soundManager.ToggleBGM;
 		m_dataManager.Save();
 
 		// When music is switched back on and nothing is playing, the menu track is restarted with
 		// looping.
-		if(isMuted && !m_soundManager.BGMGameObject.GetComponent<AudioSource>().isPlaying)
+		if(isToggled && !m_soundManager.BGMGameObject.GetComponent<AudioSource>().isPlaying)
 		{
 			m_soundManager.PlayBGM(GameSoundManager.GameSoundName.MainMenu, 0.0f, true);
 		}
@@ -1266,14 +1266,14 @@ public class TitleScene : Scene
 		}
 		
 		// Toggle sounds
-		bool isMuted = m_sfxButton.IsToggled;
-		m_soundManager.ToggleSound(isMuted);
+		bool isToggled = m_sfxButton.IsToggled;
+		m_soundManager.ToggleSound(isToggled);
 
 		m_dataManager.IsSFXMuted = !m_soundManager.ToggleSounds;
 		m_dataManager.Save();
 
 		// Plays a click as audible confirmation that sound is now on.
-		if(isMuted)
+		if(isToggled)
 		{
 			_PlayButtonClickSound();
 		}
@@ -1968,10 +1968,10 @@ public class TitleScene : Scene
 		}
 		
 		// Initialize text
-		Transform expBarTransform = m_titleGameObj.transform.FindChild(MONSTER_EXP_TEXT);
-		if(expBarTransform != null)
+		Transform textTransform = m_titleGameObj.transform.FindChild(MONSTER_EXP_TEXT);
+		if(textTransform != null)
 		{
-			m_monsterExpText = expBarTransform.GetComponent<TextMesh>();
+			m_monsterExpText = textTransform.GetComponent<TextMesh>();
 		}
 	}
 
@@ -1984,10 +1984,10 @@ public class TitleScene : Scene
 		}
 		
 		// Initialize text
-		Transform expBarTransform = m_titleGameObj.transform.FindChild(MONSTER_TITLE_TEXT);
-		if(expBarTransform != null)
+		Transform textTransform = m_titleGameObj.transform.FindChild(MONSTER_TITLE_TEXT);
+		if(textTransform != null)
 		{
-			m_monsterTitleText = expBarTransform.GetComponent<TextMesh>();
+			m_monsterTitleText = textTransform.GetComponent<TextMesh>();
 		}
 	}
 

@@ -48,7 +48,7 @@ public class TutorialScene : Scene
 
 			// Four slots, matching the four loads below and the 0..3 random pick.
 			Sprite[] backgroundSprites = new Sprite[4];
-			Sprite[] foodSprites = new Sprite[CHIP_EVOLUTION_PATHS.Length];
+			Sprite[] monsterSprites = new Sprite[CHIP_EVOLUTION_PATHS.Length];
 
 			//loads the 4 background textures
 			backgroundSprites[0] = Resources.Load<Sprite>(KITCHEN_TEXTURE);
@@ -59,16 +59,16 @@ public class TutorialScene : Scene
 		    //loads in all evolution monster textures
 			for(int iter = 0; iter < CHIP_EVOLUTION_PATHS.Length; ++iter)
 			{
-				foodSprites[iter] = Resources.Load<Sprite>(CHIP_EVOLUTION_PATHS[iter]);
+				monsterSprites[iter] = Resources.Load<Sprite>(CHIP_EVOLUTION_PATHS[iter]);
 			}
 
 			//saves sprites onto monster object
 			monsterInstance.BackgroundSprites = backgroundSprites;
-			monsterInstance.MonsterSprites = foodSprites;
+			monsterInstance.MonsterSprites = monsterSprites;
 			monsterInstance.StressBarObj = stress;
 
 			//sets the texture according to the current evolution level (0  -  Chip)
-			monster.GetComponent<SpriteRenderer>().sprite = foodSprites[EvolutionManager.Instance.MonsterLevel];
+			monster.GetComponent<SpriteRenderer>().sprite = monsterSprites[EvolutionManager.Instance.MonsterLevel];
 
 			//sets background randomly
 			int backgroundIter = UnityEngine.Random.Range(0,4);
@@ -89,11 +89,11 @@ public class TutorialScene : Scene
 			//sets up GameOver score
 			//instantiate score prefab object
 			GameObject scoreObj = GameObject.Instantiate (scorePrefab) as GameObject;
-			float depth1 = scoreObj.transform.position.z;
+			float scoreDepth = scoreObj.transform.position.z;
 
 			//set position of score prefab
 			Vector3 scorePos = Camera.main.ViewportToWorldPoint (new Vector3 (0.01f, 0.99f));
-			scorePos.z = depth1;
+			scorePos.z = scoreDepth;
 			GameObject scoreBack = scoreObj.transform.FindChild ("Background").gameObject;
 			Vector3 scoreBackBounds = scoreBack.renderer.bounds.extents;
 			// Anchors the score's top-left corner at viewport (0.01, 0.99) by moving right by half
@@ -107,7 +107,7 @@ public class TutorialScene : Scene
 			//sets up pause button
 			//instantiate pause button prefab object
 			GameObject pauseButtonObj = GameObject.Instantiate (pauseButtonPrefab) as GameObject;
-			float depth2 = pauseButtonObj.transform.position.z;
+			float pauseDepth = pauseButtonObj.transform.position.z;
 
 			//set position of pause button prefab
 			Vector3 pausePos = Camera.main.ViewportToWorldPoint (new Vector3 (0.99f, 0.99f));
@@ -115,7 +115,7 @@ public class TutorialScene : Scene
 			// Subtracting the extents puts the button's top-right corner at viewport (0.99, 0.99).
 			// The depth is restored afterwards.
 			pausePos -= new Vector3 (pauseBackgroundBounds.x,pauseBackgroundBounds.y, 0);
-			pausePos.z = depth2;
+			pausePos.z = pauseDepth;
 			pauseButtonObj.transform.position = pausePos;
 
 			//loads in countdown sprites
