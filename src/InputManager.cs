@@ -38,7 +38,7 @@ public class InputManager : MonoBehaviour {
 				if (phase == TouchPhase.Began) {
 					// Only x and y are kept from the world point; the z from the camera projection
 					// is dropped for the 2D overlap test.
-					m_mousePos = (Vector2)m_mainCamera.ScreenToWorldPoint(m_mouseTouch.position);
+					m_mousePos = m_mainCamera.ScreenToWorldPoint(m_mouseTouch.position);
 					_CheckCollision(m_mousePos);
 				}
 			}
@@ -88,7 +88,7 @@ public class InputManager : MonoBehaviour {
 	    {
 	        if (col != null)
 	        {
-	            CookieBase cBase = (CookieBase)col.GetComponent<CookieBase>();
+	            CookieBase cBase = col.GetComponent<CookieBase>();
 	            if (cBase != null)
 	            {
 	                if (!cBase.IsPaused)

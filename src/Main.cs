@@ -464,7 +464,7 @@ public class Main : MonoBehaviour
 			{
 				// With a 1 s interval, 58 frames gives 58 fps, and averaging with a previous 60
 				// gives 59.
-				float fps = (float)m_frameCount / FRAME_CHECK_INTERVAL;
+				float fps = m_frameCount / FRAME_CHECK_INTERVAL;
 				
 				// Lazy exponential moving average:
 				m_aveFPS = (m_aveFPS + fps) * 0.5f;

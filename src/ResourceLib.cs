@@ -15,7 +15,7 @@ public class ResourceLib
         managerObj = new GameObject(name);
         if (managerObj != null)
         {
-            Component newComponent = (Component)managerObj.AddComponent<T>();
+            Component newComponent = managerObj.AddComponent<T>();
             if (newComponent == null)
             {
                 return false;

@@ -1451,8 +1451,6 @@ public class ResultsDialog : MonoBehaviour
 		
 		if(fbManager != null)
 		{
-			DataManager dataManager = DataManager.Instance;
-
 			if(m_shouldEvolve)
 			{
 				// The share calls take counts as uint.

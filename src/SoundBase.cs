@@ -119,9 +119,7 @@ public class SoundBase : MonoBehaviour
 		    // leaves a null slot, which the Create methods then report.
 		    if(Resources.Load(AUDIO_PREFAB_PATH + prefabName) as GameObject != null)
 		    {
-			    GameObject prefab = Resources.Load(AUDIO_PREFAB_PATH + prefabName) as GameObject;
-			
-			    return prefab;
+			    return Resources.Load(AUDIO_PREFAB_PATH + prefabName) as GameObject;
 		    }
 		
 		    Debug.LogError("Audio prefab with the name of "+prefabName+" doesn't exists.");

@@ -118,7 +118,7 @@ public class StressBar : MonoBehaviour
 			// after that each point adds m_addBarPos (0.0825), so +3 moves it up 0.2475.
 			if ((m_currStress) > 1)
 			{
-				m_barTransform.localPosition += (Vector3.up * m_addBarPos * (float)amount);
+				m_barTransform.localPosition += (Vector3.up * m_addBarPos * amount);
 			}
 			else
 			{
@@ -135,7 +135,7 @@ public class StressBar : MonoBehaviour
 			// max; a bar already full stays on its last step
 			prevStress = Mathf.Min(prevStress, MAX_STRESS_LEVEL-1);
 			amount = (MAX_STRESS_LEVEL-prevStress-1);
-			m_barTransform.localPosition += (Vector3.up * m_addBarPos * (float)amount);
+			m_barTransform.localPosition += (Vector3.up * m_addBarPos * amount);
 			m_barValueRenderer.sprite 				= m_valueSprites[prevStress+amount];	
 			
 			// Raised on every call that ends at or above the maximum, not only the first time.

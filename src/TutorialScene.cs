@@ -29,7 +29,7 @@ public class TutorialScene : Scene
 			Monster monsterInstance = monster.AddComponent<Monster>();
 
 			//loads stress bar
-	  		GameObject stress = (GameObject)GameObject.Instantiate (Resources.Load (STRESSBAR_PREFAB)) as GameObject;
+	  		GameObject stress = GameObject.Instantiate (Resources.Load (STRESSBAR_PREFAB)) as GameObject;
 	   		// Keeps the prefab's own depth, because the viewport conversion below puts z at the
 	   		// camera plane.
 	   		float depth = stress.transform.position.z;
