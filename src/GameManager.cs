@@ -744,7 +744,7 @@ public class GameManager : MonoBehaviour
 			
 			this._LevelUp();
 		}
-		else if( m_levelupTimer >= SOUND_INTERVAL )
+		else if( m_levelupTimer >= 1.0 )
 		{
 			m_levelupObj.SetActive(true);
 		}

@@ -147,7 +147,7 @@ public class GameSoundManager
 	    {
 	        SoundFile soundID = SoundNameToSoundID(soundName);
 	
-	        if(soundID.SoundType != 0)
+	        if(soundID.SoundType != (int)SoundBase.SoundType.BGM)
 	        {
 	            // Creates a SoundObject
 	  			return SoundBase.Instance.CreateSoundObject((int)soundName, SoundBase.SoundPlayMode.LOOP, timeToStart);	
@@ -168,7 +168,7 @@ public class GameSoundManager
 	       SoundFile soundID = SoundNameToSoundID(soundName);
 	
 	        // Not BGM
-	        if(soundID.SoundType != 0)
+	        if(soundID.SoundType != (int)SoundBase.SoundType.BGM)
 	        {
 	           
 	        	return SoundBase.Instance.CreateSoundObject((int)soundName, SoundBase.SoundPlayMode.ONESHOT, timeToStart);	
@@ -204,7 +204,7 @@ public class GameSoundManager
 		
 	    
 	        // BGM
-	        if(soundID.SoundType == 0)
+	        if(soundID.SoundType == (int)SoundBase.SoundType.BGM)
 	        {
 	             returnGameObject = SoundBase.Instance.CreateBgmObject((int)soundName, SoundBase.SoundPlayMode.BGM, timeToStart, isLooping);
 		    }

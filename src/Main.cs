@@ -192,7 +192,7 @@ public class Main : MonoBehaviour
 
 			// Uses the SfxManager property, which _Initialize fills; without an SFX manager the
 			// effects are skipped.
-			for(int i = 0; SfxManager != null && i < 8; i++)
+			for(int i = 0; SfxManager != null && i < (int)SFXID.Size; i++)
 			{
 				SfxManager.PlaySFXOneShot((SFXID)i, new Vector3(0f, 0f, 3f), Space.World);
 			}

@@ -19,7 +19,7 @@ public class PulsingTapButton : TapButton
 	/// <summary>
 	/// Pulse starts moving forward; when the timer reaches an end, the sign flips.
 	/// </summary>
-	protected float m_pulseAnimMultiplier = INITIAL_SCALE;
+	protected float m_pulseAnimMultiplier = 1f;
 	#endregion
 	
 	#region Initialization
@@ -73,7 +73,7 @@ public class PulsingTapButton : TapButton
 	protected virtual void _StartPulseAnimation()
 	{
 		m_pulseAnimTimer = 0f;
-		m_pulseAnimMultiplier = INITIAL_SCALE;
+		m_pulseAnimMultiplier = 1f;
 	}
 	
 	protected virtual void _UpdatePulseAnimation(float deltaTime)

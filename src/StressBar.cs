@@ -102,13 +102,13 @@ public class StressBar : MonoBehaviour
 		{
 			m_currMonster++;
 			m_monsterRenderer.sprite = m_monsterSprites[m_currMonster];
-			GameManager.Instance.NotifyStressAdvancement(1);
+			GameManager.Instance.NotifyStressAdvancement(STRESS_LEVEL1_INDEX);
 		}
 		if ((m_currStress) > 11 && m_currMonster == 2) 
 		{
 			m_currMonster++;
 			m_monsterRenderer.sprite = m_monsterSprites[m_currMonster];
-			GameManager.Instance.NotifyStressAdvancement(2);
+			GameManager.Instance.NotifyStressAdvancement(STRESS_LEVEL2_INDEX);
 		}
 
 		// update bar

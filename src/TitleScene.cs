@@ -237,7 +237,7 @@ public class TitleScene : Scene
 		// overshoots. For example, from x = 0 toward an extent of -2.5, the camera goes to -1, -2,
 		// then -2.5, and the page becomes current at that last step.
 		Vector3 temp = m_camera.transform.position;
-		temp.x -= 1;
+		temp.x -= SCROLL_SPEED;
 
 		if(temp.x <= extents)
 		{
@@ -251,7 +251,7 @@ public class TitleScene : Scene
 	private void _MovePageRight(float extents)
 	{
 		Vector3 temp = m_camera.transform.position;
-		temp.x += 1;
+		temp.x += SCROLL_SPEED;
 
 		if(temp.x >= extents)
 		{
